@@ -96,7 +96,7 @@ namespace Sage.Applications.Desktop
 					if (!bGlobalMasterQXMExists)
 					{
 						bAllowToProceed = false;
-						MessageBox.Show(Strings.MasterQXMCannotBeFound, ProductName+Strings.MasterQXMMissing, MessageBoxButtons.OK, MessageBoxIcon.Error);
+						MessageBox.Show(String.Format(Strings.MasterQXMCannotBeFound, globalMasterQXMPath), ProductName+Strings.MasterQXMMissing, MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}	
 				}
 	
