@@ -26,6 +26,7 @@ namespace Sage.Applications.Desktop
 		static private ITSSplashScreen3		_splashScreen = null;
 		static private System.Threading.Timer	_splashScreenTimer;
 		static private TimerCallback		SplashScreenTimerCallback	= new TimerCallback( SplashScreenRelease );
+		static private object			_splashScreenLock = new object();
 
 		[STAThread]
 		static void Main(string[] arguments)
@@ -137,12 +138,10 @@ namespace Sage.Applications.Desktop
 									{
 										// Set the file to normal attributes just in case
 										File.SetAttributes(sharedDMTaskFolderFile, FileAttributes.Normal);
-										// The target is deleted first because File.Copy without
-										// the overwrite flag throws when the destination exists.
-										// Any exception here skips the rest of the refresh and is
-										// swallowed below.
-										File.Delete(sharedDMTaskFolderFile);
-										File.Copy(sharedDMTaskFolderFile97b, sharedDMTaskFolderFile);
+										// The copy overwrites the target, so a copy that fails leaves
+										// the old file in place. Any exception here skips the rest of
+										// the refresh and is swallowed below.
+										File.Copy(sharedDMTaskFolderFile97b, sharedDMTaskFolderFile, true);
 									}
 								}
 								catch(Exception)
@@ -265,15 +264,19 @@ namespace Sage.Applications.Desktop
 		/// <param name="state"></param>
 		static private void SplashScreenRelease( object state )
 		{
-			if ( null != _splashScreen )
+			// The timer thread and the main thread can both get here.
+			lock ( _splashScreenLock )
 			{
-				Marshal.ReleaseComObject( _splashScreen );
-				_splashScreen = null;
-			}
-			if ( null != _splashScreenTimer ) // Make sure we will not cause a second call to this mothod
-			{
-				_splashScreenTimer.Dispose();
-				_splashScreenTimer = null;
+				if ( null != _splashScreen )
+				{
+					Marshal.ReleaseComObject( _splashScreen );
+					_splashScreen = null;
+				}
+				if ( null != _splashScreenTimer ) // Make sure we will not cause a second call to this mothod
+				{
+					_splashScreenTimer.Dispose();
+					_splashScreenTimer = null;
+				}
 			}
 		}
 
