@@ -284,9 +284,9 @@ namespace Sage.Applications.Desktop
 		{
 			// This holds the full type name of the exception and is used as the first format
 			// argument.
-			string requestedVersion = args.Exception.GetType().ToString();
+			string exceptionTypeName = args.Exception.GetType().ToString();
 
-			string message = String.Format(Strings.UnhandledDesktopExceptionFormat, requestedVersion, args.Exception.Message, args.Exception.StackTrace);
+			string message = String.Format(Strings.UnhandledDesktopExceptionFormat, exceptionTypeName, args.Exception.Message, args.Exception.StackTrace);
 
 			MessageBox.Show(message,Strings.FatalErrorDesktopApplicationExiting, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			EventLogger.WriteMessage("Desktop", message, MessageType.Error);
