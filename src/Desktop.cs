@@ -43,19 +43,19 @@ namespace Sage.Applications.Desktop
 				InitializeConfigurationSettings();
 				
 				bool bAllowToProceed = true;
-				bool bDesktopMutex;
-				Mutex  mutexDesktop;
+				bool bCreatedNew;
+				Mutex  mutexConfigurationHub;
 				try
 				{
 					// Creating the mutex with initial ownership is used only as a probe. A false
 					// out value means another process already owns this name, taken here to be the
 					// configuration manager. The handle is closed straight after the check.
-					mutexDesktop = new System.Threading.Mutex(true, "Sage.Application.ConfigurationHub.exe", out bDesktopMutex);
-					if (false == bDesktopMutex)
+					mutexConfigurationHub = new System.Threading.Mutex(true, "Sage.Application.ConfigurationHub.exe", out bCreatedNew);
+					if (false == bCreatedNew)
 					{
 						bAllowToProceed = false;
 					}
-					mutexDesktop.Dispose();
+					mutexConfigurationHub.Dispose();
 				}
 				catch (Exception)
 				{
