@@ -172,11 +172,11 @@ namespace Sage.Applications.Desktop
 					if (_splashScreen != null)
 					{
 						// The splash screen is shown with no owner window.
-						_splashScreen.Show(IntPtr.Zero, GetSplashScreenData(), (short)4); 
+						_splashScreen.Show(IntPtr.Zero, GetSplashScreenData(), 4); 
 
 						// Setup an explicit splash screen timeout in the case of the splash Screen being 
 						// opened but Release is not called because or ill-behaved desktop application.
-						_splashScreenTimer = new System.Threading.Timer( SplashScreenTimerCallback, null, 5000, -1 );
+						_splashScreenTimer = new System.Threading.Timer( SplashScreenTimerCallback, null, 5000, Timeout.Infinite );
 					}
 				
 					//Add the collected configuration info to the end of the 
