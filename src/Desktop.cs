@@ -427,9 +427,9 @@ namespace Sage.Applications.Desktop
 
 			result.SplashImagePath = Path.Combine( ConfigLocator.ConfigurationFolder, "STO_UI_SplashScreen.bmp" );
 
-			// The cast goes through object because the two interfaces are unrelated types. It
-			// relies on SplashScreenData implementing both.
-			return (IGetSplashScreenData)(object)result;
+			// The two interfaces are unrelated types, so the cast relies on SplashScreenData
+			// implementing both.
+			return (IGetSplashScreenData)result;
 		}
 
 		static private void AddAdditionalCopyrights(ISetSplashScreenData splashInfo)
