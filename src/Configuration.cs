@@ -116,7 +116,7 @@ namespace Sage.Configuration
 				{
 					string[] names = null == subKey ? new string[0] : subKey.GetValueNames();
 					Array.Sort( names, StringComparer.Ordinal );
-					return Array.ConvertAll( names, valueName => (IKeyValueSet)new RegistryKeyValueSet( _root, _path + key, valueName ) );
+					return Array.ConvertAll( names, valueName => new RegistryKeyValueSet( _root, _path + key, valueName ) );
 				}
 			}
 		}
